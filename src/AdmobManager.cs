@@ -84,9 +84,9 @@ public class AdmobManager : SingletonMonoBehaviour<AdmobManager> {
     /// </summary>
     public void LoadAll()
     {
-        // A stored euAgree of 1 sends npa=1; any other value, including the default 0 when no
-        // choice was stored, sends npa=0.
-        if(PlayerPrefs.GetInt("euAgree", 0) == 1)
+        // A stored euAgree of 1 (agreed) sends npa=0; any other value, including the default 0 when
+        // no choice was stored, sends npa=1 for non-personalised ads.
+        if(PlayerPrefs.GetInt("euAgree", 0) != 1)
         {
             request = new AdRequest.Builder().AddExtra("npa", "1").Build();
             request2 = new AdRequest.Builder().AddExtra("npa", "1").Build();

@@ -1,0 +1,113 @@
+// The start: plays the Unity player's part. It builds the scene "Action" and the consent prefab in
+// code and hands them to the Unity stand-in, runs the frames and turns each command-line argument
+// into a player's click. What the player would see or hear is what the stand-ins print.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program {
+
+    public static void Main(string[] args)
+    {
+        Launch();
+        foreach (string arg in args)
+        {
+            Click(arg);
+            Play(1.5f);
+        }
+        Application.Quit();
+    }
+
+    /// <summary>
+    /// Loads "Action" and runs a second of frames.
+    /// </summary>
+    public static void Launch()
+    {
+        SceneManager.scenes["Action"] = BuildAction;
+        Resources.prefabs["Prefabs/EuAggrementCanvas"] = BuildAggrementCanvas;
+        SceneManager.LoadScene("Action");
+        Play(1f);
+    }
+
+    /// <summary>
+    /// Runs frames of a tenth of a second, with no real waiting.
+    /// </summary>
+    public static void Play(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds * 10); i++)
+        {
+            Frames.Step(.1f);
+        }
+    }
+
+    /// <summary>
+    /// Calls the method named NAME on the active object that has it; NAME:VALUE passes VALUE,
+    /// read as the parameter's type.
+    /// </summary>
+    public static void Click(string command)
+    {
+        string[] parts = command.Split(':');
+        foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+        {
+            MethodInfo method = behaviour.GetType().GetMethod(parts[0]);
+            if (method != null)
+            {
+                Type type = parts.Length > 1 ? method.GetParameters()[0].ParameterType : null;
+                object[] values = type == null ? null
+                    : new[] { type.IsEnum ? Enum.Parse(type, parts[1]) : Convert.ChangeType(parts[1], type) };
+                method.Invoke(behaviour, values);
+                return;
+            }
+        }
+        Console.WriteLine("no active object has " + parts[0]);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject obj = new GameObject(name);
+        obj.transform.parent = parent.transform;
+        return obj;
+    }
+
+    // Children come first, so that a duplicate that destroys itself in Awake takes them along.
+    static void BuildAction()
+    {
+        GameObject admob = new GameObject("Admob");
+        GameObject rewardButton = Child(admob, "RewardButton");
+        admob.AddComponent<AdmobManager>().rewardButton = rewardButton;
+
+        new GameObject("CsvData").AddComponent<GetCsvData>();
+
+        GameObject sceneManager = new GameObject("SceneManager");
+        GameObject image = Child(Child(sceneManager, "ChangeSceneObj"), "Image");
+        image.AddComponent<CanvasGroup>().alpha = 0f;
+        image.SetActive(false);
+        sceneManager.AddComponent<MySceneManager>();
+
+        GameObject game = new GameObject("Game");
+        GameObject cards = Child(game, "Cards");
+        game.AddComponent<MainGame>().cardsObj = cards;
+
+        GameObject sounds = new GameObject("Sounds");
+        AudioSource buttonsSound = sounds.AddComponent<AudioSource>();
+        buttonsSound.clip = Resources.Load("Sound/se0") as AudioClip;
+        sounds.AddComponent<SoundsManager>().buttonsSound = buttonsSound;
+
+        new GameObject("TestButtons").AddComponent<BaseController>();
+        new GameObject("Ranking").AddComponent<RankingButton>();
+    }
+
+    // Assigns text1 to text7 by name, as Unity's serialised fields are.
+    static GameObject BuildAggrementCanvas()
+    {
+        GameObject canvas = new GameObject("EuAggrementCanvas");
+        EuAggrementManager manager = canvas.AddComponent<EuAggrementManager>();
+        for (int i = 1; i <= 7; i++)
+        {
+            typeof(EuAggrementManager).GetField("text" + i).SetValue(manager, Child(canvas, "Text" + i).AddComponent<Text>());
+        }
+        return canvas;
+    }
+}
