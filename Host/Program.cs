@@ -20,9 +20,7 @@ public static class Program {
         Application.Quit();
     }
 
-    /// <summary>
-    /// Loads "Action" and runs a second of frames.
-    /// </summary>
+    // Loads "Action" and runs a second of frames.
     public static void Launch()
     {
         SceneManager.scenes["Action"] = BuildAction;
@@ -31,9 +29,7 @@ public static class Program {
         Play(1f);
     }
 
-    /// <summary>
-    /// Runs frames of a tenth of a second, with no real waiting.
-    /// </summary>
+    // Frames of a tenth of a second, with no real waiting.
     public static void Play(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds * 10); i++)
@@ -42,10 +38,7 @@ public static class Program {
         }
     }
 
-    /// <summary>
-    /// Calls the method named NAME on the active object that has it; NAME:VALUE passes VALUE,
-    /// read as the parameter's type.
-    /// </summary>
+    // Calls NAME on the active object that has it; NAME:VALUE passes VALUE as the parameter's type.
     public static void Click(string command)
     {
         string[] parts = command.Split(':');

@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api), an ad service that cannot be
-// had here: only the members that AdmobManager calls. Like the service, it answers on a later
-// frame; a load succeeds for a well-formed AdMob unit id and fails for any other. It prints each
-// load, failure and show.
+// had here: only the members that AdmobManager calls. It answers on the next frame; a load succeeds
+// for a well-formed AdMob unit id and fails for any other. It prints each load, failure and show.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,10 +32,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdSize {
-
-        public static readonly AdSize Banner = new AdSize();
-    }
+    public class AdSize { public static readonly AdSize Banner = new AdSize(); }
 
     public enum AdPosition { Bottom }
 
@@ -44,16 +40,14 @@ namespace GoogleMobileAds.Api
 
     public class Ad {
 
-        /// <summary>
-        /// The request this ad last loaded.
-        /// </summary>
         public AdRequest request;
         protected string adUnitId;
         bool loaded;
-
         public event EventHandler OnAdLoaded, OnAdFailedToLoad, OnAdOpening, OnAdClosed;
 
         protected Ad(string adUnitId) { this.adUnitId = adUnitId; }
+
+        public bool IsLoaded() { return loaded; }
 
         public void LoadAd(AdRequest request)
         {
@@ -62,22 +56,14 @@ namespace GoogleMobileAds.Api
             Later(() =>
             {
                 loaded = Regex.IsMatch(adUnitId, @"^ca-app-pub-\d+/\d+$");
-                if (!loaded)
-                {
-                    Console.WriteLine(GetType().Name + " failed to load");
-                }
+                if (!loaded) Console.WriteLine(GetType().Name + " failed to load");
                 (loaded ? OnAdLoaded : OnAdFailedToLoad)?.Invoke(this, EventArgs.Empty);
             });
         }
 
-        public bool IsLoaded() { return loaded; }
-
         public virtual void Show()
         {
-            if (!loaded)
-            {
-                return;
-            }
+            if (!loaded) return;
             loaded = false;
             Console.WriteLine(GetType().Name + " shown");
             Later(() =>
@@ -103,10 +89,7 @@ namespace GoogleMobileAds.Api
 
         AdPosition position;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId)
-        {
-            this.position = position;
-        }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId) { this.position = position; }
 
         public override void Show() { Console.WriteLine("BannerView shown at " + position); }
     }
@@ -119,7 +102,7 @@ namespace GoogleMobileAds.Api
     public class RewardBasedVideoAd : Ad {
 
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
-
+#pragma warning disable 67
         public event EventHandler OnAdStarted, OnAdLeavingApplication;
         public event EventHandler<Reward> OnAdRewarded;
 

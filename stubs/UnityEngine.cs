@@ -1,7 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.UI, UnityEngine.SceneManagement,
-// UnityEngine.EventSystems), which cannot run here: only the members that the scripts and the
-// start call, keeping the engine rules that the scripts rely on. Its one addition is Frames.Step,
-// through which the start and the tests run the frames. It prints what a player would see or hear.
+// Stand-in for the Unity engine (UnityEngine and its UI, SceneManagement and EventSystems), which
+// cannot run here: only the members that the scripts and the start call, with the engine rules the
+// scripts rely on. Its one addition is Frames.Step, which runs a frame. It prints what a player
+// would see or hear.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,29 +19,20 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
-        // A destroyed object compares equal to null, as in Unity.
-        public static bool operator ==(Object a, Object b)
-        {
-            return Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true;
-        }
-
+        // A destroyed object compares equal to null.
+        public static bool operator ==(Object a, Object b) { return Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true; }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-
         static bool Alive(Object obj) { return !ReferenceEquals(obj, null) && !obj.destroyed; }
 
         public static void Destroy(Object obj) { ((GameObject)obj).Destroy(); }
-
         public static void DontDestroyOnLoad(Object target) { ((GameObject)target).kept = true; }
-
-        // Each call builds a fresh copy of the prefab that Resources.Load named.
         public static Object Instantiate(Object original) { return Resources.prefabs[original.name](); }
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return GameObject.all.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components).OfType<T>().ToArray();
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
     }
 
     public class GameObject : Object {
@@ -49,7 +40,6 @@ namespace UnityEngine
         internal static List<GameObject> all = new List<GameObject>();
         internal List<Component> components = new List<Component>();
         internal bool kept;
-
         public bool activeSelf { get; private set; }
         public Transform transform { get; private set; }
 
@@ -61,50 +51,34 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
         }
 
-        internal bool activeInHierarchy
-        {
-            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
+        internal bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public static GameObject Find(string name) { return all.FirstOrDefault(obj => obj.name == name && obj.activeInHierarchy); }
 
+        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+
         public void SetActive(bool value)
         {
-            if (activeSelf != value)
-            {
-                Console.WriteLine(name + (value ? " shown" : " hidden"));
-            }
+            if (activeSelf != value) Console.WriteLine(name + (value ? " shown" : " hidden"));
             activeSelf = value;
         }
 
-        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-
-        // Awake runs at once; Start on the next frame.
+        // Awake runs at once, Start on the next frame.
         public T AddComponent<T>() where T : Component, new()
         {
-            T component = new T();
-            component.gameObject = this;
+            T component = new T { gameObject = this };
             components.Add(component);
             component.Send("Awake");
-            if (component is MonoBehaviour)
-            {
-                Frames.starts.Add(component);
-            }
+            if (component is MonoBehaviour) Frames.starts.Add(component);
             return component;
         }
 
         internal void Destroy()
         {
-            if (destroyed)
-            {
-                return;
-            }
+            if (destroyed) return;
             destroyed = true;
             all.Remove(this);
-            foreach (Transform child in transform.children)
-            {
-                child.gameObject.Destroy();
-            }
+            foreach (Transform child in transform.children) child.gameObject.Destroy();
             foreach (Component component in components)
             {
                 component.Send("OnDisable");
@@ -117,17 +91,12 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-        // Unity messages are methods found by name, private ones too.
+        // Unity messages are found by name, private ones too.
         internal void Send(string message)
         {
-            MethodInfo method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (method != null)
-            {
-                method.Invoke(this, null);
-            }
+            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
         }
     }
 
@@ -136,11 +105,7 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
         Transform parentTransform;
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { parentTransform = value; value.children.Add(this); }
-        }
+        public Transform parent { get { return parentTransform; } set { parentTransform = value; value.children.Add(this); } }
 
         public Transform Find(string name) { return children.FirstOrDefault(child => child.gameObject.name == name); }
     }
@@ -153,68 +118,44 @@ namespace UnityEngine
     public class WaitForSeconds {
 
         internal float seconds;
-
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>
-    /// The stand-in's addition: the frames that the Unity player would run.
-    /// </summary>
     public static class Frames {
 
-        class Routine
-        {
-            public MonoBehaviour owner;
-            public IEnumerator steps;
-            public double wake;
-        }
+        class Routine { public MonoBehaviour owner; public IEnumerator steps; public double wake; }
 
         internal static double time;
         internal static List<Component> starts = new List<Component>();
         static List<Routine> routines = new List<Routine>();
 
-        // Runs the routine at once up to its first yield; one without an owner survives every
-        // object. The tweens go first, as DOTween's update runs before the coroutines in Unity.
+        // Runs the routine up to its first yield; one with no owner outlives every object. Tweens
+        // go first, as DOTween's update comes before the coroutines in Unity.
         internal static void Run(MonoBehaviour owner, IEnumerator steps, bool first)
         {
             Routine routine = new Routine { owner = owner, steps = steps };
-            if (Resume(routine))
-            {
-                routines.Insert(first ? 0 : routines.Count, routine);
-            }
+            if (Resume(routine)) routines.Insert(first ? 0 : routines.Count, routine);
         }
 
         static bool Resume(Routine routine)
         {
-            if (!routine.steps.MoveNext())
-            {
-                return false;
-            }
-            WaitForSeconds wait = routine.steps.Current as WaitForSeconds;
-            routine.wake = time + (wait == null ? 0 : wait.seconds);
+            if (!routine.steps.MoveNext()) return false;
+            routine.wake = time + ((routine.steps.Current as WaitForSeconds)?.seconds ?? 0);
             return true;
         }
 
-        /// <summary>
-        /// Runs one frame of the given length: the Starts due, the routines due, then time advances.
-        /// </summary>
+        // One frame of the given length: the Starts due, the routines due, then time advances.
         public static void Step(float seconds)
         {
             Routine[] due = routines.ToArray();
             foreach (Component component in starts.ToArray())
             {
                 starts.Remove(component);
-                if (component != null)
-                {
-                    component.Send("Start");
-                }
+                if (component != null) component.Send("Start");
             }
             foreach (Routine routine in due)
             {
-                if (routine.owner?.destroyed == true || time >= routine.wake && !Resume(routine))
-                {
-                    routines.Remove(routine);
-                }
+                if (routine.owner?.destroyed == true || time >= routine.wake && !Resume(routine)) routines.Remove(routine);
             }
             time += seconds;
         }
@@ -226,9 +167,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Kept in a file beside the program, written when the application quits.
-    /// </summary>
+    // Kept in a file beside the program, written when the application quits.
     public static class PlayerPrefs {
 
         static string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
@@ -237,32 +176,24 @@ namespace UnityEngine
             : new Dictionary<string, int>();
 
         public static int GetInt(string key, int defaultValue) { return values.GetValueOrDefault(key, defaultValue); }
+        public static void DeleteAll() { values.Clear(); }
+        internal static void Save() { File.WriteAllLines(file, values.Select(pair => pair.Key + "=" + pair.Value)); }
 
         public static void SetInt(string key, int value)
         {
             values[key] = value;
             Console.WriteLine("PlayerPrefs " + key + " = " + value);
         }
-
-        public static void DeleteAll() { values.Clear(); }
-
-        internal static void Save() { File.WriteAllLines(file, values.Select(pair => pair.Key + "=" + pair.Value)); }
     }
 
     public static class Resources {
 
-        /// <summary>
-        /// The prefab builders by path, handed in by the program that plays Unity's part.
-        /// </summary>
+        // The prefab builders by path, handed in by the program that plays Unity's part.
         public static Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
 
-        // A prefab, else a file under the output's Resources/ folder: text, or a sound.
         public static Object Load(string path)
         {
-            if (prefabs.ContainsKey(path))
-            {
-                return new Object { name = path };
-            }
+            if (prefabs.ContainsKey(path)) return new Object { name = path };
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
             string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
             switch (Path.GetExtension(file))
@@ -277,10 +208,7 @@ namespace UnityEngine
         }
     }
 
-    public class TextAsset : Object {
-
-        public string text;
-    }
+    public class TextAsset : Object { public string text; }
 
     public class AudioClip : Object { }
 
@@ -288,14 +216,10 @@ namespace UnityEngine
 
         public AudioClip clip;
         public bool loop;
-
         public void Play() { Console.WriteLine("sound " + clip.name + (loop ? " playing in a loop" : " played")); }
     }
 
-    public class CanvasGroup : Component {
-
-        public float alpha = 1f;
-    }
+    public class CanvasGroup : Component { public float alpha = 1f; }
 
     public enum SystemLanguage { English, Japanese, Unknown }
 
@@ -310,24 +234,14 @@ namespace UnityEngine
         {
             get
             {
-                switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
-                {
-                    case "ja":
-                        return SystemLanguage.Japanese;
-                    case "en":
-                        return SystemLanguage.English;
-                    default:
-                        return SystemLanguage.Unknown;
-                }
+                string lang = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+                return lang == "ja" ? SystemLanguage.Japanese : lang == "en" ? SystemLanguage.English : SystemLanguage.Unknown;
             }
         }
 
         public static void Quit()
         {
-            foreach (GameObject obj in GameObject.all.ToArray())
-            {
-                obj.Destroy();
-            }
+            foreach (GameObject obj in GameObject.all.ToArray()) obj.Destroy();
             Frames.Clear();
             PlayerPrefs.Save();
         }
@@ -353,12 +267,7 @@ namespace UnityEngine.UI
     public class Text : Component {
 
         string value;
-
-        public string text
-        {
-            get { return value; }
-            set { this.value = value; Console.WriteLine(gameObject.name + ": " + value); }
-        }
+        public string text { get { return value; } set { this.value = value; Console.WriteLine(gameObject.name + ": " + value); } }
     }
 }
 
@@ -366,19 +275,14 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager {
 
-        /// <summary>
-        /// The scene builders by name, handed in by the program that plays Unity's part.
-        /// </summary>
+        // The scene builders by name, handed in by the program that plays Unity's part.
         public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
         public static void LoadScene(string sceneName)
         {
             foreach (GameObject obj in GameObject.all.ToArray())
             {
-                if (!obj.kept && obj.transform.parent == null)
-                {
-                    obj.Destroy();
-                }
+                if (!obj.kept && obj.transform.parent == null) obj.Destroy();
             }
             scenes[sceneName]();
             Console.WriteLine("scene " + sceneName + " loaded");
