@@ -1,6 +1,5 @@
-// The start: plays the Unity player's part. It builds the scene "Action" and the consent prefab in
-// code and hands them to the Unity stand-in, runs the frames and turns each command-line argument
-// into a player's click. What the player would see or hear is what the stand-ins print.
+// The start, in the Unity player's place: it builds the scene and the consent prefab, runs the
+// frames and turns each argument into a player's click.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -38,7 +37,7 @@ public static class Program {
         }
     }
 
-    // Calls NAME on the active object that has it; NAME:VALUE passes VALUE as the parameter's type.
+    // Calls NAME on the active object that has it; NAME:VALUE passes VALUE, read as the parameter's enum.
     public static void Click(string command)
     {
         string[] parts = command.Split(':');
@@ -47,9 +46,7 @@ public static class Program {
             MethodInfo method = behaviour.GetType().GetMethod(parts[0]);
             if (method != null)
             {
-                Type type = parts.Length > 1 ? method.GetParameters()[0].ParameterType : null;
-                object[] values = type == null ? null
-                    : new[] { type.IsEnum ? Enum.Parse(type, parts[1]) : Convert.ChangeType(parts[1], type) };
+                object[] values = parts.Length > 1 ? new[] { Enum.Parse(method.GetParameters()[0].ParameterType, parts[1]) } : null;
                 method.Invoke(behaviour, values);
                 return;
             }
@@ -64,7 +61,7 @@ public static class Program {
         return obj;
     }
 
-    // Children come first, so that a duplicate that destroys itself in Awake takes them along.
+    // Children first, so that a duplicate destroying itself in Awake takes them along.
     static void BuildAction()
     {
         GameObject admob = new GameObject("Admob");

@@ -1,7 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine and its UI, SceneManagement and EventSystems), which
-// cannot run here: only the members that the scripts and the start call, with the engine rules the
-// scripts rely on. Its one addition is Frames.Step, which runs a frame. It prints what a player
-// would see or hear.
+// Stand-in for the Unity engine, which cannot run here: the members that the scripts and the start
+// call, with the engine rules they rely on. Its addition, Frames.Step, runs a frame. It prints what a
+// player would see or hear.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,8 +89,6 @@ namespace UnityEngine
     public class Component : Object {
 
         public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
-        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
         // Unity messages are found by name, private ones too.
         internal void Send(string message)
@@ -123,11 +120,11 @@ namespace UnityEngine
 
     public static class Frames {
 
-        class Routine { public MonoBehaviour owner; public IEnumerator steps; public double wake; }
+        internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public double wake; }
 
         internal static double time;
         internal static List<Component> starts = new List<Component>();
-        static List<Routine> routines = new List<Routine>();
+        internal static List<Routine> routines = new List<Routine>();
 
         // Runs the routine up to its first yield; one with no owner outlives every object. Tweens
         // go first, as DOTween's update comes before the coroutines in Unity.
@@ -158,12 +155,6 @@ namespace UnityEngine
                 if (routine.owner?.destroyed == true || time >= routine.wake && !Resume(routine)) routines.Remove(routine);
             }
             time += seconds;
-        }
-
-        internal static void Clear()
-        {
-            starts.Clear();
-            routines.Clear();
         }
     }
 
@@ -242,7 +233,8 @@ namespace UnityEngine
         public static void Quit()
         {
             foreach (GameObject obj in GameObject.all.ToArray()) obj.Destroy();
-            Frames.Clear();
+            Frames.starts.Clear();
+            Frames.routines.Clear();
             PlayerPrefs.Save();
         }
     }

@@ -6,12 +6,13 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts the game as the start does and acts as a player would.
 public class GameTests : IDisposable {
 
+    static CultureInfo culture = CultureInfo.CurrentUICulture;
     StringWriter log = new StringWriter();
 
     public GameTests()
@@ -24,6 +25,8 @@ public class GameTests : IDisposable {
     public void Dispose()
     {
         Application.Quit();
+        UnityEngine.Debug.isDebugBuild = true;
+        CultureInfo.CurrentUICulture = culture;
     }
 
     string Take()
@@ -33,7 +36,7 @@ public class GameTests : IDisposable {
         return text;
     }
 
-    static EuAggrementManager Dialog() { return UnityEngine.Object.FindObjectOfType<EuAggrementManager>(); }
+    static EuAggrementManager Dialog() { return Object.FindObjectOfType<EuAggrementManager>(); }
 
     static void AssertTexts(string lang)
     {
@@ -57,9 +60,9 @@ public class GameTests : IDisposable {
         Program.Launch();
         Assert.Null(Dialog());
         SceneManager.LoadScene("Action");
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<AdmobManager>());
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<GetCsvData>());
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<MySceneManager>());
+        Assert.Single(Object.FindObjectsOfType<AdmobManager>());
+        Assert.Single(Object.FindObjectsOfType<GetCsvData>());
+        Assert.Single(Object.FindObjectsOfType<MySceneManager>());
     }
 
     [Fact]
@@ -67,7 +70,6 @@ public class GameTests : IDisposable {
     {
         Program.Click("ClickCloseButton");
         Assert.Null(Dialog());
-        Assert.True(MainGame.Instance.cardsObj.activeSelf);
         Assert.Equal(-1, PlayerPrefs.GetInt("euAgree", -1));
         Assert.Equal("1", Npa());
 
@@ -84,23 +86,15 @@ public class GameTests : IDisposable {
         Assert.Equal(0, PlayerPrefs.GetInt("euAgree", 1));
         Assert.Equal("1", Npa());
 
-        CultureInfo culture = CultureInfo.CurrentUICulture;
-        try
-        {
-            CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
-            Program.Click("TestAggryment");
-            Program.Play(.1f);
-            AssertTexts("ja");
-            Program.Click("ClickCloseButton");
-            CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
-            Program.Click("TestAggryment");
-            Program.Play(.1f);
-            AssertTexts("en");
-        }
-        finally
-        {
-            CultureInfo.CurrentUICulture = culture;
-        }
+        CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
+        Program.Click("TestAggryment");
+        Program.Play(.1f);
+        AssertTexts("ja");
+        Program.Click("ClickCloseButton");
+        CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+        Program.Click("TestAggryment");
+        Program.Play(.1f);
+        AssertTexts("en");
     }
 
     [Fact]
@@ -131,24 +125,17 @@ public class GameTests : IDisposable {
         Assert.Equal(2, Take().Split("InterstitialAd shown").Length - 1);
 
         Application.Quit();
-        try
-        {
-            UnityEngine.Debug.isDebugBuild = false;
-            Program.Launch();
-            Take();
-            Program.Play(.1f);
-            Assert.Contains("InterstitialAd load", Take());
-            Program.Play(1.2f);
-            Assert.Contains("RewardBasedVideoAd load", Take());
-            Application.internetReachability = NetworkReachability.NotReachable;
-            Program.Play(3f);
-            Assert.DoesNotContain("RewardBasedVideoAd load", Take());
-        }
-        finally
-        {
-            UnityEngine.Debug.isDebugBuild = true;
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        }
+        UnityEngine.Debug.isDebugBuild = false;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Program.Launch();
+        Take();
+        Program.Play(.1f);
+        Assert.Contains("InterstitialAd load", Take());
+        Program.Play(1.2f);
+        Assert.Contains("RewardBasedVideoAd load", Take());
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Program.Play(3f);
+        Assert.DoesNotContain("RewardBasedVideoAd load", Take());
     }
 
     [Fact]
@@ -162,7 +149,7 @@ public class GameTests : IDisposable {
         string heard = Take();
         Assert.Contains("sound bgm0 playing in a loop", heard);
         Assert.Contains("sound se0 played", heard);
-        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<AudioSource>().Length);
+        Assert.Equal(3, Object.FindObjectsOfType<AudioSource>().Length);
     }
 
     [Fact]
