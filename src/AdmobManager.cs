@@ -104,7 +104,8 @@ public class AdmobManager : SingletonMonoBehaviour<AdmobManager> {
         rewardBasedVideo.LoadAd(request, adUnitId);
 		interstitial.LoadAd(request2);
 
-        // Each call makes a new bottom banner without destroying the one from an earlier call.
+        // Each call destroys the banner of an earlier call and makes a new bottom banner.
+        if (bannerView != null) bannerView.Destroy();
         bannerView = new BannerView(adUnitId3, AdSize.Banner, AdPosition.Bottom);
 		bannerView.LoadAd(request3);
 		bannerView.Show();
@@ -116,6 +117,7 @@ public class AdmobManager : SingletonMonoBehaviour<AdmobManager> {
     /// </summary>
     private void InterstitialFiled(object sender, System.EventArgs args)
     {
+        interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId2);
 
         interstitial.OnAdFailedToLoad   += InterstitialFiled;
@@ -129,6 +131,7 @@ public class AdmobManager : SingletonMonoBehaviour<AdmobManager> {
     /// </summary>
     private void HandleOnAdClosed(object sender, System.EventArgs args)
     {
+        interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId2);
 
         interstitial.OnAdFailedToLoad += InterstitialFiled;

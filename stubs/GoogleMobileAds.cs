@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api), an ad service that cannot be
 // had here: only the members that AdmobManager calls. It answers on the next frame; a load succeeds
-// for a well-formed AdMob unit id and fails for any other. It prints each load, failure and show.
+// for a well-formed AdMob unit id and fails for any other. It prints each load, failure, show and destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,6 +48,8 @@ namespace GoogleMobileAds.Api
         protected Ad(string adUnitId) { this.adUnitId = adUnitId; }
 
         public bool IsLoaded() { return loaded; }
+
+        public void Destroy() { Console.WriteLine(GetType().Name + " destroyed"); }
 
         public void LoadAd(AdRequest request)
         {
